@@ -21,11 +21,7 @@ public class Gamemaster : MonoBehaviour {
     /// endGame once the player dies.
     /// </summary>
     enum state { initialize, spawnEnemies, idle, endGame };
-    /// <summary>
-    /// The game starts in idle with no enemies on the map, so the first frame advances to wave 2
-    /// rather than wave 1.
-    /// </summary>
-    state _state = state.idle;
+    state _state = state.initialize;
 
     public GameObject enemyPrefab;
     public GameObject[] spawnpoints;
