@@ -111,7 +111,7 @@ public class Player : MonoBehaviour {
 		else if ( Input.GetAxis("Horizontal")!=0 || Input.GetAxis("Vertical")!=0 )
 		{
 			// Keyboard uses the same axis mapping as the stick but always moves at full moveSpeed.
-			Vector3 tar = new Vector3( myTransform.position.x+Input.GetAxis("Vertical"), myTransform.position.y, myTransform.position.z+Input.GetAxis("Horizontal") );
+			Vector3 tar = new Vector3( myTransform.position.x+Input.GetAxis("Vertical"), myTransform.position.y, myTransform.position.z-Input.GetAxis("Horizontal") );
 			myTransform.LookAt(tar);
 			myTransform.Translate(Vector3.forward * moveSpeed * Time.deltaTime);
 			animation.CrossFade("run");
