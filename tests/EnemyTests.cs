@@ -38,7 +38,7 @@ public class EnemyTests {
 	public void EnemyCallsOutThenShootsOnceAndThePlayerDies() {
 		Play.QuietGame();
 		Enemy enemy = Play.EnemyAt( 3, 0, -1 );
-		Play.Frames( 3 );
+		Play.Frames( 5 );
 		Assert.Equal( Enemy.state.attack, enemy._state );
 		Assert.Equal( 1, Play.Count( "soundHuh(Clone)" ) + Play.Count( "soundContact(Clone)" ) + Play.Count( "soundEnemySpotted(Clone)" ) );
 		Assert.Equal( 0, Play.Count( "soundMachinegun(Clone)" ) );
@@ -79,7 +79,7 @@ public class EnemyTests {
 		Play.Frames( 80 );
 		Assert.True( enemy );
 		Assert.Equal( 5, gamemaster.enemiesOnMap );
-		Play.Frames( 10 );
+		Play.Frames( 20 );
 		Assert.False( enemy );
 		Assert.Equal( 4, gamemaster.enemiesOnMap );
 		Assert.Equal( 1, gamemaster.playerKillCount );

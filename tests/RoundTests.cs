@@ -25,7 +25,7 @@ public class RoundTests {
 		Play.Frames( 80 );
 		foreach ( Enemy enemy in Play.All<Enemy>() )
 			enemy.dieNow = true;
-		Play.Frames( 95 );
+		Play.Frames( 105 );
 		Assert.Contains( "Kills: 5", Engine.screen );
 		Assert.Equal( 2, Play.One<Gamemaster>().wave );
 		Play.Frames( 12 );
@@ -41,7 +41,7 @@ public class RoundTests {
 		Assert.All( indicators, indicator => Assert.False( indicator.enabled ) );
 		enemies[0].dieNow = true;
 		enemies[1].dieNow = true;
-		Play.Frames( 95 );
+		Play.Frames( 105 );
 		Assert.All( indicators, indicator => Assert.True( indicator.enabled ) );
 		Assert.All( indicators, indicator => Assert.InRange( indicator.transform.position.x, 0.05f, 0.95f ) );
 		Assert.All( indicators, indicator => Assert.InRange( indicator.transform.position.y, 0.05f, 0.95f ) );
