@@ -19,6 +19,8 @@ public class CodenameMenu : MonoBehaviour {
 	
 	private Vector2 scrollPosition = new Vector2(0f,0f);
 	private Touch touch;
+	private bool mouseHeld = false;
+	private float lastMouseY;
 
 	void Start(){
 		// load() must run before the count is taken; unlockedCodenames is read only once, here.
@@ -40,9 +42,12 @@ public class CodenameMenu : MonoBehaviour {
         }
 		//mouse input
 		if (Input.GetMouseButton(0)) {
-			// Adds the cursor's screen y every frame the button is held.
-			scrollPosition.y += Input.mousePosition.y;
+			// Adds the cursor's vertical drag since the last frame the button was held.
+			if (mouseHeld)
+				scrollPosition.y += Input.mousePosition.y - lastMouseY;
+			lastMouseY = Input.mousePosition.y;
 		}
+		mouseHeld = Input.GetMouseButton(0);
 	}
 	
 

@@ -30,8 +30,8 @@ public class Joystick : MonoBehaviour {
 	private Vector2				guiCenter;						//centralized position for joystick image centered at 0,0
  private static List<Joystick> joysticks;            //A list of all the joysticks in your scene
 	/// <summary>
-	/// Filled once by whichever joystick runs Awake first. Joysticks that wake after that are not
-	/// added to the list.
+	/// Filled by whichever joystick runs Awake first. A destroyed stick clears it, so the sticks of a
+	/// scene loaded later are listed anew.
 	/// </summary>
 	private static bool			enumeratedJoysticks = false;	//are all the joysticks enumerated?
 
@@ -84,7 +84,7 @@ public class Joystick : MonoBehaviour {
 		if( touchPad ) {
 			//pixelInset has origin in lower-left corner. [UL] means upper-left corner.
 			//i.e. if( pixelInset.x == 0 ) then it's far away from upper-lefthand corner [UL] when used as a touchpad.
-			gui.pixelInset = new Rect( Screen.width - gui.pixelInset.y - gui.pixelInset.width, gui.pixelInset.y, gui.pixelInset.width, gui.pixelInset.height );//move [UL] to lower-righthand corner
+			gui.pixelInset = new Rect( Screen.width - gui.pixelInset.x - gui.pixelInset.width, gui.pixelInset.y, gui.pixelInset.width, gui.pixelInset.height );//move [UL] to lower-righthand corner
 		}
 		
 		//Assemble a list of all the joysticks
@@ -136,6 +136,9 @@ public class Joystick : MonoBehaviour {
 			guiBoundary.min.y = defaultRect.y - guiTouchOffset.y;
 			guiBoundary.max.y = defaultRect.y + guiTouchOffset.y;
 		}
+	}
+	void OnDestroy() {
+		enumeratedJoysticks = false;
 	}
 	public void Enable() {
 		enabled = true;

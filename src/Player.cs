@@ -60,6 +60,7 @@ public class Player : MonoBehaviour {
 		
 		if ( dieNow == true ) {
 			_state = state.die;
+			return;
 		}
 		
 		// If attack button pressed
@@ -116,7 +117,7 @@ public class Player : MonoBehaviour {
 			myTransform.Translate(Vector3.forward * moveSpeed * Time.deltaTime);
 			animation.CrossFade("run");
 		}
-		else 
+		else if ( joystick.position.x == 0 && joystick.position.y == 0 )
 		{
 			animation.CrossFade("idle");
 		}
@@ -125,6 +126,7 @@ public class Player : MonoBehaviour {
 	void attack(){
 		if ( dieNow == true ) {
 			_state = state.die;
+			return;
 		}
 		
 		// Play Anim

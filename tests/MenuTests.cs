@@ -53,11 +53,14 @@ public class MenuTests {
 		Input.Lift( 0 );
 		Play.Frames( 1 );
 		Assert.Contains( "scroll 0 60", Engine.screen );
-		Input.SetMouse( true, new Vector3( 400, 30, 0 ) );
+		// The mouse scrolls by its drag alone: held still it leaves the view where it is.
+		Input.SetMouse( true, new Vector3( 400, 100, 0 ) );
+		Play.Frames( 1 );
+		Input.SetMouse( true, new Vector3( 400, 130, 0 ) );
 		Play.Frames( 2 );
 		Input.SetMouse( false, Vector3.zero );
 		Play.Frames( 1 );
-		Assert.Contains( "scroll 0 120", Engine.screen );
+		Assert.Contains( "scroll 0 90", Engine.screen );
 
 		Play.Click( "Back" );
 		Assert.Equal( 1, Engine.level );

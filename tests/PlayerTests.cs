@@ -11,8 +11,11 @@ public class PlayerTests {
 		Play.Frames( 1 );
 		Input.SetTouch( 0, x, y );
 		Play.Frames( frames );
+		Animation animation = Play.One<Player>().animation;
+		bool running = animation.IsPlaying( "run" ) && !animation.IsPlaying( "idle" );
 		Input.Lift( 0 );
 		Play.Frames( 1 );
+		Assert.True( running );
 	}
 
 	[Fact]
@@ -36,6 +39,24 @@ public class PlayerTests {
 		Play.Frames( 1 );
 		Assert.Equal( Vector2.zero, stick.position );
 		Assert.False( stick.isFingerDown );
+	}
+
+	[Fact]
+	public void AFingerMovedFromTheAttackButtonOntoTheStickFreesTheButtonInALaterRound() {
+		// A second round: the first round's sticks are gone.
+		Play.QuietGame();
+		Play.QuietGame();
+		Player player = Play.One<Player>();
+		Input.SetTouch( 0, 680, stickY );
+		Play.Frames( 1 );
+		bool pressed = player.attackBtn.isFingerDown;
+		Input.SetTouch( 0, stickX + 30, stickY );
+		Play.Frames( 1 );
+		bool moved = !player.attackBtn.isFingerDown && player.joystick.isFingerDown;
+		Input.Lift( 0 );
+		Play.Frames( 1 );
+		Assert.True( pressed );
+		Assert.True( moved );
 	}
 
 	[Fact]
@@ -84,8 +105,15 @@ public class PlayerTests {
 	public void PlayerDiesOnceWhenShot() {
 		Play.QuietGame();
 		Player player = Play.One<Player>();
+		// Shot while the attack button is held: dying comes first.
+		Input.SetTouch( 0, 680, stickY );
+		Play.Frames( 1 );
 		player.dieNow = true;
-		Play.Frames( 100 );
+		Play.Frames( 1 );
+		Player.state state = player._state;
+		Input.Lift( 0 );
+		Play.Frames( 99 );
+		Assert.Equal( Player.state.die, state );
 		Assert.True( player.died );
 		Assert.True( player.dieAnimePlayed );
 		Assert.Equal( Player.state.die, player._state );

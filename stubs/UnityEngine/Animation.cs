@@ -27,7 +27,11 @@ namespace UnityEngine {
 			states[name] = new AnimationState { name = name, length = length };
 		}
 
+		// A clip that is fading in plays too, as in the engine.
 		public bool IsPlaying( string name ) {
+			return Playing( name ) || fadeTo == name;
+		}
+		bool Playing( string name ) {
 			return playing != null && playing.name == name;
 		}
 
@@ -52,7 +56,7 @@ namespace UnityEngine {
 		}
 
 		internal void Step( float deltaTime ) {
-			if ( fadeTo != null && !IsPlaying( fadeTo ) ) {
+			if ( fadeTo != null && !Playing( fadeTo ) ) {
 				fadeTime = fadeTo == fadedTo ? fadeTime + deltaTime : deltaTime;
 				if ( fadeTime >= fadeLength )
 					Switch( states[fadeTo] );

@@ -27,7 +27,13 @@ namespace UnityEngine {
 			transform.rotation = rotation;
 			return transform.gameObject;
 		}
+		// A destroyed object's woken behaviours get OnDestroy first, as in the engine.
 		public static void Destroy( Object obj ) {
+			GameObject gameObject = obj as GameObject;
+			if ( !ReferenceEquals( gameObject, null ) )
+				foreach ( MonoBehaviour b in gameObject.GetComponents<MonoBehaviour>() )
+					if ( b.awoken )
+						Engine.Send( b, "OnDestroy" );
 			obj.destroyed = true;
 			Engine.objects.Remove( obj as GameObject );
 		}
