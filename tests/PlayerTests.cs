@@ -3,8 +3,8 @@ using Xunit;
 
 public class PlayerTests {
 
-	// The stick's centre on the screen, from Scenes: 15% across, 20% up.
-	const float stickX = 120, stickY = 96;
+	// The stick's centre on the screen, from Scenes: 15% across, 20% up; the attack button 85% across.
+	const float stickX = 120, stickY = 96, attackX = 680;
 
 	static void Drag( float x, float y, int frames ) {
 		Input.SetTouch( 0, stickX, stickY );
@@ -47,7 +47,7 @@ public class PlayerTests {
 		Play.QuietGame();
 		Play.QuietGame();
 		Player player = Play.One<Player>();
-		Input.SetTouch( 0, 680, stickY );
+		Input.SetTouch( 0, attackX, stickY );
 		Play.Frames( 1 );
 		bool pressed = player.attackBtn.isFingerDown;
 		Input.SetTouch( 0, stickX + 30, stickY );
@@ -106,7 +106,7 @@ public class PlayerTests {
 		Play.QuietGame();
 		Player player = Play.One<Player>();
 		// Shot while the attack button is held: dying comes first.
-		Input.SetTouch( 0, 680, stickY );
+		Input.SetTouch( 0, attackX, stickY );
 		Play.Frames( 1 );
 		player.dieNow = true;
 		Play.Frames( 1 );

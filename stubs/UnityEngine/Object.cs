@@ -35,7 +35,7 @@ namespace UnityEngine {
 					if ( b.awoken )
 						Engine.Send( b, "OnDestroy" );
 			obj.destroyed = true;
-			Engine.objects.Remove( obj as GameObject );
+			Engine.objects.Remove( gameObject );
 		}
 		public static void DontDestroyOnLoad( Object target ) {
 			( (GameObject)target ).kept = true;
