@@ -65,11 +65,11 @@ public class CodenameMenu : MonoBehaviour {
 		titleTextStyle.fontSize = (int)Mathf.Floor(Screen.width*0.07f);
 		// The 100 px label is centred by subtracting half its width; Screen.width/2 is integer
 		// division.
-		GUI.Label(new Rect((float)(Screen.width/2 - 50),Screen.height * 0.07f ,100,50),"Codenames",titleTextStyle);
+		GUI.Label(new Rect(Screen.width/2 - 50,Screen.height * 0.07f ,100,50),"Codenames",titleTextStyle);
 		textStyle.fontSize = (int)Mathf.Floor(Screen.width*0.026f);
 		// Placed one title font size below the title. The /10 matches the ten slots drawn in
 		// codenameWindow.
-		GUI.Label(new Rect((float)(Screen.width/2 - 50),Screen.height * 0.07f + titleTextStyle.fontSize,100,50),"Unlocked Codenames: " + unlockedCodenames + "/10",textStyle);
+		GUI.Label(new Rect(Screen.width/2 - 50,Screen.height * 0.07f + titleTextStyle.fontSize,100,50),"Unlocked Codenames: " + unlockedCodenames + "/10",textStyle);
 
 			// Fixed-pixel scroll view showing 150 px of 560 px content, with scrollbars hidden by
 			// GUIStyle.none.

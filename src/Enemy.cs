@@ -51,7 +51,7 @@ public class Enemy : MonoBehaviour {
 	public float walkSpeed = 0.5f;
 	public float elevationSpeed = 0.25f;
 	
-	public Enemy.state _state;
+	public state _state;
 	/// <summary>
 	/// Compared with the angle from forward, so this is a half-angle: 68 gives a 136 degree cone.
 	/// </summary>

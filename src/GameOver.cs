@@ -92,7 +92,7 @@ public class GameOver : MonoBehaviour
         string kills = "Kills";
 
         // The score is exactly one, so the label is singular and reads "1 Kill".
-        if (score.Equals((int)1)) {
+        if (score.Equals(1)) {
             kills = "Kill";
         }
 
