@@ -11,7 +11,6 @@ public class CameraScript : MonoBehaviour {
 
 	void Update () {
 		// Fixed offset from the player: 8 back on x, 7 up, z unchanged, with no smoothing.
-		Vector3 temp = new Vector3(player.position.x-8.0f,player.position.y + 7.0f ,player.position.z);
-		myTransform.position = temp;
+		myTransform.position = new Vector3(player.position.x-8.0f,player.position.y + 7.0f ,player.position.z);
 	}
 }

@@ -123,8 +123,6 @@ public class Enemy : MonoBehaviour {
 	public bool canSeePlayer() {
 		Vector3 direction = (player.transform.position - transform.position);
 
-		float distance = (Vector3.Distance (transform.position,player.transform.position));
-		
 		//if player is in the enemys fieldOfView
 		if (Vector3.Angle(direction,transform.forward) < fieldOfViewRange) {
 			Debug.Log("in view");

@@ -46,35 +46,25 @@ public class Settings : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-		codename codenaming = new codename( "Rookie", 1 );
-		codenames[0] = codenaming;
+		codenames[0] = new codename( "Rookie", 1 );
 		
-		codenaming = new codename( "Operative", 10 );
-		codenames[1] = codenaming;
+		codenames[1] = new codename( "Operative", 10 );
 		
-		codenaming = new codename( "Assassin", 20 );
-		codenames[2] = codenaming;
+		codenames[2] = new codename( "Assassin", 20 );
 		
-		codenaming = new codename( "N. 48", 35 );
-		codenames[3] = codenaming;
+		codenames[3] = new codename( "N. 48", 35 );
 		
-		codenaming = new codename( "Shadow", 50 );
-		codenames[4] = codenaming;
+		codenames[4] = new codename( "Shadow", 50 );
 		
-		codenaming = new codename( "Ghost", 60 );
-		codenames[5] = codenaming;
+		codenames[5] = new codename( "Ghost", 60 );
 		
-		codenaming = new codename( "Snake", 75 );
-		codenames[6] = codenaming;
+		codenames[6] = new codename( "Snake", 75 );
 		
-		codenaming = new codename( "Predator", 100 );
-		codenames[7] = codenaming;
+		codenames[7] = new codename( "Predator", 100 );
 		
-		codenaming = new codename( "Maroon Beret", 150 );
-		codenames[8] = codenaming;
+		codenames[8] = new codename( "Maroon Beret", 150 );
 		
-		codenaming = new codename( "Legend", 200 );
-		codenames[9] = codenaming;
+		codenames[9] = new codename( "Legend", 200 );
 	}
 	
 	void Start () {
