@@ -332,10 +332,10 @@ public class Enemy : MonoBehaviour {
 		animation.Play ("aim");
 		// playerSpotted limits each enemy to one random callout.
 		if (playerSpotted == false) {
-			int a = Random.Range(0,3);
-			if (a == 0) {
+			int callout = Random.Range(0,3);
+			if (callout == 0) {
 				Instantiate (soundHuh, transform.position, Quaternion.identity);
-			} else if (a == 1) {
+			} else if (callout == 1) {
 				Instantiate (soundContact, transform.position, Quaternion.identity);
 			} else {
 				Instantiate (soundEnemySpotted, transform.position, Quaternion.identity);

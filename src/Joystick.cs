@@ -174,22 +174,22 @@ public class Joystick : MonoBehaviour {
 			for( int i = 0; i < count; i++ ) {//Check through all touches to see if they hit this joystick
 				Touch curTouch = Input.GetTouch(i);
 				Vector2 guiTouchPos = curTouch.position - guiTouchOffset;//Adjust for the touch offset
-				bool inputCanceled = false;
+				bool touchHit = false;
 				
 				//If the touch hit touchzone and isn't already registered as a hit, register it as a new touch.
 				//Joysticks on other parts of the screen will aslo check to see if they're touched (but not if they're already being used).
 				//This way touches can migrate around the screen without having to lift your finger from the screen.
 				if( touchPad && touchZone.Contains( curTouch.position ) ) {
 					//touchZone has estalable (0,0) and screen true size in points (with origin in lower-left corner)
-					inputCanceled = true;
+					touchHit = true;
 				} else if( gui.HitTest( curTouch.position ) ) {
 					//Check to see if the joystick gui element has been hit.
-					inputCanceled = true;
+					touchHit = true;
 				}
 	
 				//Otherwise, register a touch if the finger has moved, if a touch hit this joystick, was just touched,
 				//	or if this is the first pass (or any pass since ) and the finger didn't move.
-				if( inputCanceled ) {
+				if( touchHit ) {
 					// The second test lets a different finger take over a stick that already holds
 					// one.
 					if( lastFingerId == -1 || lastFingerId != curTouch.fingerId )
